@@ -1,4 +1,4 @@
-// Stand-in for the game and its mod loader: only what the module and the example call.
+// Stand-in for the game and its mod loader: only what the module and example call.
 using System.Xml;
 using Celeste.Mod;
 using Monocle;
@@ -41,7 +41,7 @@ namespace Celeste.Mod {
     public enum LogLevel { Verbose }
 
     public static class Logger {
-        public static void SetLogLevel(string tag, LogLevel level) { }
+        public static void SetLogLevel(string tag, LogLevel level) { } // nothing logs
     }
 
     public static class DecalRegistry {
@@ -51,7 +51,7 @@ namespace Celeste.Mod {
         public static void AddPropertyHandler(string property, Action<Decal, XmlAttributeCollection> handler) =>
             handlers[property] = handler;
 
-        // A map's registry: <decals><decal path="NAME"><PROPERTY attr="..."/></decal></decals>
+        // <decals><decal path="NAME"><PROPERTY attr="..."/></decal></decals>
         public static void Load(string xml) => registry.LoadXml(xml);
 
         // Runs the handler of each property in the decal's entry.

@@ -1,4 +1,4 @@
-// Stand-in for the audio engine: a small working replacement of the metering, with no sound device.
+// Stand-in for the audio engine: its metering, with no sound device.
 namespace FMOD {
     public enum RESULT { OK, ERR_METERING_OFF }
 

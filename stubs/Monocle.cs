@@ -52,7 +52,7 @@ public class Scene {
 
     public Scene() => Tracker = new(Entities);
 
-    // What an entity adds in its Added comes before it in the list.
+    // What an entity adds in Added comes before it.
     public void Add(Entity entity) {
         entity.Added(this);
         Entities.Add(entity);

@@ -6,7 +6,7 @@ using Monocle;
 using Xunit;
 
 public class PulseTests {
-    // As the loader would: the module loaded, a registry marking `speaker`, decals in a new scene.
+    // As the loader would: module loaded, `speaker` in the registry, decals in a new scene.
     static Scene Start(params Decal[] decals) {
         new ReactiveDecalsReduxModule().Load();
         DecalRegistry.Load("<decals><decal path='speaker'><reactiveDecals_pulse/></decal></decals>");
@@ -47,9 +47,8 @@ public class PulseTests {
     [Fact]
     public void NoMusicKeepsFrameZero() {
         Decal speaker = new("speaker", 5);
-        var scene = Start(speaker);
         Audio.CurrentMusicEventInstance = null;
-        scene.Update();
+        Start(speaker).Update();
         Assert.Equal(0, speaker.frame);
     }
 
