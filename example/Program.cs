@@ -1,5 +1,6 @@
 // Plays the mod loader's part: loads the module, then runs a scene with two decals to music.
 using System;
+using System.Globalization;
 using Celeste;
 using Celeste.Mod;
 using Celeste.Mod.ReactiveDecalsRedux;
@@ -22,7 +23,7 @@ scene.Add(plant);
 foreach (var level in args.Length > 0 ? args : [null]) {
     // 64 samples, the first 8 at the level: peak L, RMS L / sqrt(8).
     var samples = new float[64];
-    if (level != null) Array.Fill(samples, float.Parse(level), 0, 8);
+    if (level != null) Array.Fill(samples, float.Parse(level, CultureInfo.InvariantCulture), 0, 8);
     Audio.CurrentMusicEventInstance = level == null ? null : new EventInstance { samples = samples };
     scene.Update();
     Console.WriteLine($"music {level ?? "off"}: speaker frame {speaker.frame:0.##}, plant frame {plant.frame:0.##}");
