@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using Microsoft.Xna.Framework;
 using Monocle;
 using FMOD;
@@ -60,7 +59,7 @@ public class PulseComponent : Component {
 
         // set decal frame to the level
         parent.frame = Math.Clamp(
-            (parent.textures.Count() - 1) * (Math.Abs(pulseRef.level - pulseRef.rms) * 2),
+            (parent.textures.Count - 1) * (Math.Abs(pulseRef.level - pulseRef.rms) * 2),
             0, parent.textures.Count - 1);
     }
 
