@@ -27,12 +27,12 @@ public class PulseComponent : Component {
 
     public override void Added(Entity entity) {
         // Only decals have frames to drive, so on any other entity the component removes itself.
-        if (entity is not Decal) {
+        if (entity is not Decal decal) {
             RemoveSelf();
             return;
         }
 
-        parent = entity as Decal;
+        parent = decal;
         parent.animated = false; // allow the frame to be set manually
         base.Added(entity);
 
