@@ -77,7 +77,7 @@ public class PulseComponent : Component {
         internal float level = 0;
         internal float rms = 0;
 
-        internal PulseEntity() : base(new Vector2(0, 0)) {
+        internal PulseEntity() : base(Vector2.Zero) {
 
         }
 
