@@ -71,8 +71,8 @@ public class PulseComponent : Component {
         DSP dsp;
         ChannelGroup channelGroup;
 
-        DSP_METERING_INFO info1 = new();
-        DSP_METERING_INFO info2 = new();
+        DSP_METERING_INFO inputInfo = new();
+        DSP_METERING_INFO outputInfo = new();
 
         internal float level = 0;
         internal float rms = 0;
@@ -108,11 +108,11 @@ public class PulseComponent : Component {
                 return;
             }
 
-            // Only the output meter (info2) is read, and only its first channel.
-            dsp.getMeteringInfo(info1, info2);
+            // Only the output meter is read, and only its first channel.
+            dsp.getMeteringInfo(inputInfo, outputInfo);
 
-            level = info2.peaklevel[0];
-            rms = info2.rmslevel[0];
+            level = outputInfo.peaklevel[0];
+            rms = outputInfo.rmslevel[0];
         }
     }
 }
